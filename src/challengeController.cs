@@ -709,22 +709,21 @@ public class challengeController : MonoBehaviour {
         }
 
         if (challengeType == SkillChallengeType.doTargetTrickNumTimes) {
-            // The "> 0" check stops a target of 0 from completing a challenge. Each block
-            // completes skillChallengeNum, not the challenge whose counter it checked.
+            // The "> 0" check stops a target of 0 from completing a challenge.
             if (numTimesTargetTrick1Completed >= currentChallenge.skillChallenge1._9_targetTrickNumTimes && currentChallenge.skillChallenge1._9_targetTrickNumTimes > 0) {
-                SetSkillChallengeCompleted(skillChallengeNum);
+                SetSkillChallengeCompleted(1);
             }
 
             if (numTimesTargetTrick2Completed >= currentChallenge.skillChallenge2._9_targetTrickNumTimes && currentChallenge.skillChallenge2._9_targetTrickNumTimes > 0) {
-                SetSkillChallengeCompleted(skillChallengeNum);
+                SetSkillChallengeCompleted(2);
             }
 
             if (numTimesTargetTrick3Completed >= currentChallenge.skillChallenge3._9_targetTrickNumTimes && currentChallenge.skillChallenge3._9_targetTrickNumTimes > 0) {
-                SetSkillChallengeCompleted(skillChallengeNum);
+                SetSkillChallengeCompleted(3);
             }
 
             if (numTimesTargetTrick4Completed >= currentChallenge.skillChallenge4._9_targetTrickNumTimes && currentChallenge.skillChallenge4._9_targetTrickNumTimes > 0) {
-                SetSkillChallengeCompleted(skillChallengeNum);
+                SetSkillChallengeCompleted(4);
             }
         }
     }

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class TrickNumTimesChallenge
+{
+	public TrickID trickType;
+	public int numOfTimes;
+}
