@@ -34,7 +34,7 @@ public static class Program
 		Action<string> show = what => Console.WriteLine(what + ": " + message.text);
 
 		bike.GetComponent<ScoreController>().trickRegister[(int)TrickID.backflip]++;
-		challenges.CheckTrick(1, SkillChallengeType.targetTrick, Trick(1));
+		challenges.CheckTrick(1, SkillChallengeType.targetTrick, Scenes.Trick(1));
 		show("backflip");
 		challenges.CheckTrickScore(250f);
 		show("trick score 250");
@@ -43,8 +43,8 @@ public static class Program
 		bike.GetComponent<bikeState>().numJumpsThisRun = 3;
 		challenges.CheckNumJumpsChallengeCompleted();
 		Console.WriteLine("3 jumps: skill challenge 2 " + challenges.skillChallenge2Completed);
-		challenges.CheckTrick(3, SkillChallengeType.doTargetTrickNumTimes, Trick(0, TrickID.tier1Trick));
-		challenges.CheckTrick(3, SkillChallengeType.doTargetTrickNumTimes, Trick(0, TrickID.tier1Trick));
+		challenges.CheckTrick(3, SkillChallengeType.doTargetTrickNumTimes, Scenes.Trick(0, TrickID.tier1Trick));
+		challenges.CheckTrick(3, SkillChallengeType.doTargetTrickNumTimes, Scenes.Trick(0, TrickID.tier1Trick));
 		show("tier 1 trick twice");
 		challenges.SetLevelCompleted(true);
 
@@ -69,14 +69,6 @@ public static class Program
 		challenges.SaveCompletedChallenges();
 		foreach (string key in new[] { "_trickScore1", "_trickScore2", "_trickScore3", "_trickScore4", "_levelScore4", "_skillChallenge1", "_skillChallenge2", "_skillChallenge3", "_skillChallenge4" })
 			Console.WriteLine("lvl_1_1" + key + " = " + P31Prefs.getInt("lvl_1_1" + key));
-	}
-
-	static List<TrickSegment> Trick(int numBackflips, params TrickID[] tricks)
-	{
-		List<Trick> done = new List<Trick>();
-		foreach (TrickID id in tricks)
-			done.Add(new Trick { id = id });
-		return new List<TrickSegment> { new TrickSegment { numBackflips = numBackflips, tricks = done } };
 	}
 
 	static void ChooseWorld()

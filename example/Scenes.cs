@@ -44,6 +44,15 @@ public static class Scenes
 		return new List<TargetTrickSegment> { new TargetTrickSegment { numBackflips = numBackflips, tricks = new List<TrickID>(tricks) } };
 	}
 
+	/// <summary>A trick as the bike reports it done: one segment with its backflips and tricks.</summary>
+	public static List<TrickSegment> Trick(int numBackflips, params TrickID[] tricks)
+	{
+		List<Trick> done = new List<Trick>();
+		foreach (TrickID id in tricks)
+			done.Add(new Trick { id = id });
+		return new List<TrickSegment> { new TrickSegment { numBackflips = numBackflips, tricks = done } };
+	}
+
 	static LevelChallenge Challenges(int world, int level, int trickScore, int levelScore, params SkillChallenge[] skills)
 	{
 		return new LevelChallenge {

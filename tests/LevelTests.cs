@@ -2,6 +2,7 @@ using System.Linq;
 using Prime31;
 using UnityEngine;
 using Xunit;
+using static Scenes;
 
 public class LevelTests : SceneTest
 {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Prime31;
 using UnityEngine;
@@ -30,13 +29,5 @@ public abstract class SceneTest
 		string[] keys = { "_trickScore1", "_trickScore2", "_trickScore3", "_trickScore4", "_levelScore1", "_levelScore2", "_levelScore3", "_levelScore4", "_skillChallenge1", "_skillChallenge2", "_skillChallenge3", "_skillChallenge4" };
 		for (int i = 0; i < n; i++)
 			P31Prefs.setInt("lvl_" + world + "_" + (i / 12 + 1) + keys[i % 12], 1);
-	}
-
-	protected static List<TrickSegment> Trick(int numBackflips, params TrickID[] tricks)
-	{
-		List<Trick> done = new List<Trick>();
-		foreach (TrickID id in tricks)
-			done.Add(new Trick { id = id });
-		return new List<TrickSegment> { new TrickSegment { numBackflips = numBackflips, tricks = done } };
 	}
 }
