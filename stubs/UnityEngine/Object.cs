@@ -154,8 +154,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		/// <summary>Finds a child by name, or a descendant by a path of names.</summary>
 		public Transform Find(string n)
 		{
