@@ -22,8 +22,8 @@ namespace Prime31
 					loadedFrom = file;
 					values = new Dictionary<string, string>();
 					if (File.Exists(file))
-						foreach (string line in File.ReadAllLines(file))
-							values[line.Substring(0, line.IndexOf('\t'))] = line.Substring(line.IndexOf('\t') + 1);
+						foreach (string[] pair in File.ReadAllLines(file).Select(line => line.Split('\t', 2)))
+							values[pair[0]] = pair[1];
 				}
 				return values;
 			}

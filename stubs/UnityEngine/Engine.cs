@@ -99,22 +99,25 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			inFrame = true;
-			frameCount++;
-			deltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
-			time += deltaTime;
-			keysUp.Clear();
-			keysUp.UnionWith(keysReleased);
-			keysReleased.Clear();
-			foreach (Component c in Live())
-				if (started.Add(c))
-					Call(c, "Start");
-			while (fixedTime + FixedDeltaTime <= time + 1e-6)
-				FixedStep();
-			foreach (Component c in Live())
-				if (started.Contains(c))
-					Call(c, "Update");
-			Resume(false);
-			inFrame = false;
+			try
+			{
+				frameCount++;
+				deltaTime = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
+				time += deltaTime;
+				keysUp.Clear();
+				keysUp.UnionWith(keysReleased);
+				keysReleased.Clear();
+				foreach (Component c in Live())
+					if (started.Add(c))
+						Call(c, "Start");
+				while (fixedTime + FixedDeltaTime <= time + 1e-6)
+					FixedStep();
+				foreach (Component c in Live())
+					if (started.Contains(c))
+						Call(c, "Update");
+				Resume(false);
+			}
+			finally { inFrame = false; }
 			if (sceneToLoad != null)
 			{
 				string name = sceneToLoad;
