@@ -21,6 +21,7 @@ public class WheelCollision : MonoBehaviour {
 		}
 		else if (!isEmpty) {
 			if (!onGround && lastCollisionLayer != 9) { // if not on ground and not a rail, then set on ground (set manual pad where applicable)
+				isOverRail = false; // off the rail, even with no empty step between
 				if (lastCollisionLayer == 18) { // LayerMask 9: Rail,  LayerMask 18: ManualPad
 					onGround = true; isOnManualPad = true;
 				}

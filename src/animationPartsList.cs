@@ -78,10 +78,10 @@ public class animationPartsList : MonoBehaviour
 	}
    
 	/// <summary>
-	/// OnEnable runs before any Start in the scene, so the player and recorder find the list
-	/// filled.
+	/// Awake runs once, before any Start in the scene, so the player and recorder find the list
+	/// filled, and enabling the rig again does not append the parts a second time.
 	/// </summary>
-	void OnEnable()
+	void Awake()
 	{
 		AssignParts();
     }

@@ -50,7 +50,7 @@ order of targetTransforms is
 public class animationRecorder : MonoBehaviour{
 
 	/// <summary>
-	/// Read from animationPartsList, whose OnEnable fills it before this Start runs.
+	/// Read from animationPartsList, whose Awake fills it before this Start runs.
 	/// </summary>
 	private List<Transform> targetTransforms;		//Modify this in animationPartsList component
 

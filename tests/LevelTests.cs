@@ -311,11 +311,9 @@ public class LevelTests : SceneTest
 		wheel.SendMessage("OnTriggerStay", Find<Collider>("Rail"));
 		Engine.FixedStep();
 		Assert.True(contact.isOverRail && !contact.onGround);
-		Engine.FixedStep();
-		Assert.False(contact.isOverRail);
 		wheel.SendMessage("OnTriggerStay", Find<Collider>("Manual Pad"));
 		Engine.FixedStep();
-		Assert.True(contact.onGround && contact.isOnManualPad);
+		Assert.True(contact.onGround && contact.isOnManualPad && !contact.isOverRail);
 		wheel.SendMessage("OnTriggerStay", new GameObject("Default").AddComponent<Collider>());
 		Engine.FixedStep();
 		Assert.False(contact.onGround || contact.isOnManualPad);

@@ -48,6 +48,12 @@ public class MainMenuTests : SceneTest
 		Engine.Run(0.2f);
 		Assert.True(bike.localPosition.x > x);
 		Assert.Equal(1f, bike.localRotation.w, 3);
+
+		animationPartsList parts = Find<animationPartsList>("Demo Rig");
+		parts.enabled = false;
+		parts.enabled = true;
+		Assert.Equal(38, Rig().Count);
+		Engine.Run(0.2f);
 	}
 
 	[Fact]

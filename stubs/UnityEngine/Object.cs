@@ -115,7 +115,20 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled { get; set; } = true;
+		bool isEnabled = true;
+
+		/// <summary>Turning a disabled behaviour back on calls its OnEnable again, as in Unity.</summary>
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				bool wasEnabled = isEnabled;
+				isEnabled = value;
+				if (value && !wasEnabled)
+					Engine.Call(this, "OnEnable");
+			}
+		}
 	}
 
 	public class MonoBehaviour : Behaviour
