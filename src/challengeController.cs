@@ -165,20 +165,20 @@ public class challengeController : MonoBehaviour {
 		noCompletedChallenges = GameManager.Instance.CalculateNoCompletedChallenges();
 
 		// add in any that have just been completed
-		int levelScore1Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_levelScore1");
-		int levelScore2Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_levelScore2");
-		int levelScore3Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_levelScore3");
-		int levelScore4Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_levelScore4");
+		int levelScore1Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_levelScore1");
+		int levelScore2Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_levelScore2");
+		int levelScore3Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_levelScore3");
+		int levelScore4Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_levelScore4");
 
-		int trickScore1Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_trickScore1");
-		int trickScore2Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_trickScore2");
-		int trickScore3Failed= P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_trickScore3");
-		int trickScore4Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_trickScore4");
+		int trickScore1Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_trickScore1");
+		int trickScore2Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_trickScore2");
+		int trickScore3Saved= P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_trickScore3");
+		int trickScore4Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_trickScore4");
 
-		int skillChallenge1Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_skillChallenge1");
-		int skillChallenge2Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_skillChallenge2");
-		int skillChallenge3Failed= P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_skillChallenge3");
-		int skillChallenge4Failed = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_skillChallenge4");
+		int skillChallenge1Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_skillChallenge1");
+		int skillChallenge2Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_skillChallenge2");
+		int skillChallenge3Saved= P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_skillChallenge3");
+		int skillChallenge4Saved = P31Prefs.getInt(GameManager.Instance.levelIdentifier + "_skillChallenge4");
 
 
 		int ts1 = 0;
@@ -198,55 +198,55 @@ public class challengeController : MonoBehaviour {
 
 		// A challenge counts as new only if its flag is set now and its pref is still 0, so
 		// completions loaded from prefs are not counted twice.
-		if(levelScore1Failed == 0 && levelScore1Completed) {
+		if(levelScore1Saved == 0 && levelScore1Completed) {
 			ls1 = 1;
 		}
 
-		if(levelScore2Failed == 0 && levelScore2Completed) {
+		if(levelScore2Saved == 0 && levelScore2Completed) {
 			ls2 = 1;
 		}
 
-		if(levelScore3Failed == 0 && levelScore3Completed) {
+		if(levelScore3Saved == 0 && levelScore3Completed) {
 			ls3 = 1;
 		}
 
-		if(levelScore4Failed == 0 && levelScore4Completed) {
+		if(levelScore4Saved == 0 && levelScore4Completed) {
 			ls4 = 1;
 		}
 
 
 
-		if(trickScore1Failed == 0 && levelTrickScore1Completed) {
+		if(trickScore1Saved == 0 && levelTrickScore1Completed) {
 			ts1 = 1;
 		}
 
-		if(trickScore2Failed == 0 && levelTrickScore2Completed) {
+		if(trickScore2Saved == 0 && levelTrickScore2Completed) {
 			ts2 = 1;
 		}
 
-		if(trickScore3Failed == 0 && levelTrickScore3Completed) {
+		if(trickScore3Saved == 0 && levelTrickScore3Completed) {
 			ts3 = 1;
 		}
 
-		if(trickScore4Failed == 0 && levelTrickScore4Completed) {
+		if(trickScore4Saved == 0 && levelTrickScore4Completed) {
 			ts4 = 1;
 		}
 
 
 
-		if(skillChallenge1Failed == 0 && skillChallenge1Completed) {
+		if(skillChallenge1Saved == 0 && skillChallenge1Completed) {
 			skc1 = 1;
 		}
 
-		if(skillChallenge2Failed == 0 && skillChallenge2Completed) {
+		if(skillChallenge2Saved == 0 && skillChallenge2Completed) {
 			skc2 = 1;
 		}
 
-		if(skillChallenge3Failed == 0 && skillChallenge3Completed) {
+		if(skillChallenge3Saved == 0 && skillChallenge3Completed) {
 			skc3 = 1;
 		}
 
-		if(skillChallenge4Failed == 0 && skillChallenge4Completed) {
+		if(skillChallenge4Saved == 0 && skillChallenge4Completed) {
 			skc4 = 1;
 		}
 
