@@ -54,7 +54,7 @@ public class WorldSelectBGController: MonoBehaviour
 				TweenAlpha tA = TweenAlpha.Begin (background, 0.5f, 0);
 				tA.from = 1;
 				tA.to = 0;
-				backgroundTexture2.mainTexture = woodsTex as Texture;
+				backgroundTexture2.mainTexture = woodsTex;
 				displayedImage = 1;
 				displayedPanel = 2;
 			} 
@@ -63,7 +63,7 @@ public class WorldSelectBGController: MonoBehaviour
 				TweenAlpha tA = TweenAlpha.Begin (background, 0.5f, 1);
 				tA.from = 0;
 				tA.to = 1;
-				backgroundTexture.mainTexture = woodsTex as Texture;
+				backgroundTexture.mainTexture = woodsTex;
 				displayedImage = 1;
 				displayedPanel = 1;
 			}
@@ -75,7 +75,7 @@ public class WorldSelectBGController: MonoBehaviour
 				TweenAlpha tA = TweenAlpha.Begin (background, 0.5f, 0);
 				tA.from = 1;
 				tA.to = 0;
-				backgroundTexture2.mainTexture = canyonTex as Texture;
+				backgroundTexture2.mainTexture = canyonTex;
 				displayedImage = 2;
 				displayedPanel = 2;
 			} 
@@ -84,7 +84,7 @@ public class WorldSelectBGController: MonoBehaviour
 				TweenAlpha tA = TweenAlpha.Begin (background, 0.5f, 1);
 				tA.from = 0;
 				tA.to = 1;
-				backgroundTexture.mainTexture = canyonTex as Texture;
+				backgroundTexture.mainTexture = canyonTex;
 				displayedImage = 2;
 				displayedPanel = 1;
 			}
@@ -96,7 +96,7 @@ public class WorldSelectBGController: MonoBehaviour
 				TweenAlpha tA = TweenAlpha.Begin (background, 0.5f, 0);
 				tA.from = 1;
 				tA.to = 0;
-				backgroundTexture2.mainTexture = ranchTex as Texture;
+				backgroundTexture2.mainTexture = ranchTex;
 				displayedImage = 3;
 				displayedPanel = 2;
 			} 
@@ -105,7 +105,7 @@ public class WorldSelectBGController: MonoBehaviour
 				TweenAlpha tA = TweenAlpha.Begin (background, 0.5f, 1);
 				tA.from = 0;
 				tA.to = 1;
-				backgroundTexture.mainTexture = ranchTex as Texture;
+				backgroundTexture.mainTexture = ranchTex;
 				displayedImage = 3;
 				displayedPanel = 1;
 			}
@@ -117,7 +117,7 @@ public class WorldSelectBGController: MonoBehaviour
 				TweenAlpha tA = TweenAlpha.Begin (background, 0.5f, 0);
 				tA.from = 1;
 				tA.to = 0;
-				backgroundTexture2.mainTexture = peakTex as Texture;
+				backgroundTexture2.mainTexture = peakTex;
 				displayedImage = 4;
 				displayedPanel = 2;
 			} 
@@ -126,7 +126,7 @@ public class WorldSelectBGController: MonoBehaviour
 				TweenAlpha tA = TweenAlpha.Begin (background, 0.5f, 1);
 				tA.from = 0;
 				tA.to = 1;
-				backgroundTexture.mainTexture = peakTex as Texture;
+				backgroundTexture.mainTexture = peakTex;
 				displayedImage = 4;
 				displayedPanel = 1;
 			}
